@@ -378,6 +378,27 @@ public class GameManagers : AdsCalling
     }
 
     /// <summary>
+    /// An iTween onupdate target for the camera zoom.
+    /// </summary>
+    public void changeOrthographicSize(float size)
+    {
+        mainCamera.orthographicSize = size;
+    }
+
+    /// <summary>
+    /// An iTween onupdate target that fades the completion icons in and out.
+    /// </summary>
+    public void changeImageOpacity(float alpha)
+    {
+        foreach (Image image in bottomIconListImages)
+        {
+            Color color = image.color;
+            color.a = alpha;
+            image.color = color;
+        }
+    }
+
+    /// <summary>
     /// identifer 0 shows the finished-picture icons that a back press can hide. 1 is the real
     /// completion, which hides the dots and starts the fireworks.
     /// </summary>
