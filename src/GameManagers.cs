@@ -120,7 +120,6 @@ public class GameManagers : AdsCalling
         {
             isResume = true;
             nodePositionList = new List<Vector2>();
-            int i = 0;
             // The saved "LineRenderer" value is the stroke index where the player stopped, so
             // every stroke before it is redrawn in full.
             for (int j = 0; j < PlayerPrefs.GetInt("LineRenderer" + GlobalValues.currentImage); j++)
@@ -145,9 +144,6 @@ public class GameManagers : AdsCalling
                         GameObject endPoints = Instantiate(endingNodes, endingNodePoints, false);
                         endPoints.transform.position = point;
                     }
-                    // Remembers the last finished stroke, so the unfinished stroke is drawn on
-                    // path child i + 1.
-                    i = j;
                     totalUsedNodesInImage++;
                 }
                 GlobalValues.stringID++;
@@ -161,8 +157,8 @@ public class GameManagers : AdsCalling
                 Vector2 point = new Vector2(float.Parse(imgPoints[0]), float.Parse(imgPoints[1]));
 
                 point = point * 6;
-                path.GetChild(i + 1).GetComponent<LineRenderer>().positionCount = k + 1;
-                path.GetChild(i + 1).GetComponent<LineRenderer>().SetPosition(k, new Vector3(point.x, point.y, 0.1f));
+                path.GetChild(GlobalValues.stringID).GetComponent<LineRenderer>().positionCount = k + 1;
+                path.GetChild(GlobalValues.stringID).GetComponent<LineRenderer>().SetPosition(k, new Vector3(point.x, point.y, 0.1f));
                 if (k == 0)
                 {
                     GameObject endPoints = Instantiate(endingNodes, endingNodePoints, false);
@@ -182,7 +178,7 @@ public class GameManagers : AdsCalling
         // dot.
         zoomingEffect(GlobalValues.connectedDotsInString / (1f / Time.smoothDeltaTime * 2.5f));
         mainCamera.transform.position = new Vector3(0, -8f, -10);
-        for (int i = 0; i < PlayerPrefs.GetInt("LineRenderer" + GlobalValues.currentImage); i++)
+        for (int i = 0; i <= PlayerPrefs.GetInt("LineRenderer" + GlobalValues.currentImage); i++)
         {
             imgNodes = strings[i].Split(':');
             for (int k = 0; k < imgNodes.Length; k++)
@@ -515,8 +511,7 @@ public class GameManagers : AdsCalling
     {
         if (!isImageCompleted)
         {
-            // The node total is added to a field that is not reset, so every call adds the full
-            // count again.
+            totallNodesInImage = 0;
             for (int i = 0; i < strings.Length; i++)
             {
                 string[] sbNodeArray = strings[i].Split(':');
