@@ -43,7 +43,7 @@ namespace UnityEngine
             IEnumerator[] running = coroutines.ToArray();
             foreach (MonoBehaviour behaviour in behaviours.ToArray())
             {
-                if (behaviour.gameObject.activeInHierarchy && behaviours.Contains(behaviour))
+                if (behaviour.gameObject.activeInHierarchy)
                 {
                     if (!behaviour.started)
                     {
@@ -367,7 +367,7 @@ namespace UnityEngine
 
         public override string ToString()
         {
-            return new Vector2(x, y).ToString("F2").TrimEnd(')') + ", " + z.ToString("F2", CultureInfo.InvariantCulture) + ")";
+            return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
         }
     }
 
