@@ -60,6 +60,7 @@ public class GameManagers : AdsCalling
     {
         offset = new Vector3(0, 0, 0.1f);
         GlobalValues.stringID = 0;
+        GlobalValues.connectedDotsInString = 0;
         GlobalValues.canMove = true;
         ReadJSONData();
     }

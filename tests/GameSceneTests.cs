@@ -23,6 +23,7 @@ public abstract class SceneTest : IDisposable
         GlobalValues.connectedDotsInString = 0;
         GlobalValues.removeAds = 0;
         GlobalValues.totalImages = 30;
+        GlobalValues.numberofCellsperRow = 2;
         Console.SetOut(log);
     }
 
@@ -107,6 +108,11 @@ public class GameSceneTests : SceneTest
         int size = dot.fontSize;
         Scenes.Frames(10);
         Assert.NotEqual(size, dot.fontSize);
+        Tap(game, 2);
+        game.back();
+        game = Scenes.BuildGame(0);
+        Scenes.Frames(1);
+        Assert.Equal(new Vector3(0, 6, 0), Dot(game, 0));
     }
 
     [Fact]

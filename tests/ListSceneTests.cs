@@ -50,4 +50,15 @@ public class ListSceneTests : SceneTest
         Assert.True(Slot(rows[2], 0).activeSelf);
         Assert.False(Slot(rows[2], 1).activeSelf);
     }
+
+    [Fact]
+    public void ARowHoldsTheConfiguredNumberOfCells()
+    {
+        GlobalValues.totalImages = 4;
+        GlobalValues.numberofCellsperRow = 3;
+        CellView[] rows = Rows();
+        Assert.Equal(2, rows.Length);
+        Assert.Equal(("2", "3"), (Slot(rows[1], 0).name, Slot(rows[1], 1).name));
+        Assert.False(Slot(rows[1], 2).activeSelf);
+    }
 }

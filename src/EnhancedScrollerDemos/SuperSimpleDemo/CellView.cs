@@ -16,9 +16,10 @@ namespace EnhancedScrollerDemos.SuperSimpleDemo
 
             for (int counter=0; counter<GlobalValues.numberofCellsperRow;counter++)
             {
-                // The row number in someText times two plus the slot gives the collection index,
-                // so row 3, slot 1 is index 7. Text that is not a number throws here.
-                int dataIdx = Convert.ToInt32(data.someText) * 2 + counter;
+                // The row number in someText times the cells per row plus the slot gives the
+                // collection index, so with two a row, row 3, slot 1 is index 7. Text that is not a
+                // number throws here.
+                int dataIdx = Convert.ToInt32(data.someText) * GlobalValues.numberofCellsperRow + counter;
               
                 if (dataIdx < GlobalValues.totalCells)
                 {
