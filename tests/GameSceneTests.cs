@@ -20,7 +20,6 @@ public abstract class SceneTest : IDisposable
     {
         File.Copy(Path.Combine(AppContext.BaseDirectory, "CircuitArt.json"), Path.Combine(folder, "CircuitArt.json"));
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", folder);
-        GlobalValues.connectedDotsInString = 0;
         GlobalValues.removeAds = 0;
         GlobalValues.totalImages = 30;
         GlobalValues.numberofCellsperRow = 2;
