@@ -78,7 +78,6 @@ public class GameManagers : AdsCalling
         {
             GameObject line = Instantiate(lineRenederer);
             line.transform.SetParent(path, false);
-            LineRenderer lr = line.GetComponent<LineRenderer>();
         }
         checkisNeedofResumePanel();
     }
@@ -521,7 +520,7 @@ public class GameManagers : AdsCalling
                     totallNodesInImage++;
                 }
             }
-            totalpercentage = ((float)totalUsedNodesInImage / (float)totallNodesInImage) * 100;
+            totalpercentage = ((float)totalUsedNodesInImage / totallNodesInImage) * 100;
             PlayerPrefs.SetFloat("percentage" + GlobalValues.currentImage.ToString(), totalpercentage);
             PlayerPrefs.SetInt("LineRenderer" + GlobalValues.currentImage.ToString(), GlobalValues.stringID);
             PlayerPrefs.SetInt("NodeNumber" + GlobalValues.currentImage.ToString(), GlobalValues.connectedDotsInString);

@@ -64,7 +64,7 @@ namespace EnhancedScrollerDemos.SuperSimpleDemo
 
                             percent[counter].gameObject.SetActive(true);
                             // Whole percentages are shown without decimals.
-                            if ((dec == (float)per))
+                            if (dec == per)
                             {
                                 percent[counter].text = (per.ToString() + "%");
                             }
