@@ -49,7 +49,7 @@ public class GameManagers : AdsCalling
     public GameObject resumePanel;
     private float totalpercentage;
     private bool isResume;
-    private bool resetCamera = true, isInstantiated = true, isImageCompleted = true;
+    private bool resetCamera = true, needsButtons = true, noDotTapped = true;
     private void Start()
     {
         Debug.Log("Working");
@@ -224,10 +224,10 @@ public class GameManagers : AdsCalling
         }
         // The first call creates the two dot buttons. Later calls only move the existing ones, so
         // buttonsList always holds exactly two children.
-        if (isInstantiated)
+        if (needsButtons)
         {
             DisplayButton();
-            isInstantiated = false;
+            needsButtons = false;
         }
         else
         {
@@ -265,7 +265,7 @@ public class GameManagers : AdsCalling
     /// </summary>
     public void DrawLine()
     {
-        isImageCompleted = false;
+        noDotTapped = false;
         if (GlobalValues.connectedDotsInString == 0)
         {
             ImageInstantiate();
@@ -504,12 +504,12 @@ public class GameManagers : AdsCalling
         SceneManager.LoadScene("Home");
     }
     /// <summary>
-    /// Nothing is saved unless a dot was tapped in this session, because isImageCompleted is
+    /// Nothing is saved unless a dot was tapped in this session, because noDotTapped is
     /// cleared only by DrawLine.
     /// </summary>
     private void Percentage()
     {
-        if (!isImageCompleted)
+        if (!noDotTapped)
         {
             totallNodesInImage = 0;
             for (int i = 0; i < strings.Length; i++)
