@@ -46,8 +46,7 @@ public static class Program
                 }
                 else if (method != null)
                 {
-                    object[] arguments = method.GetParameters().Length == 0 ? null : new[] { Convert.ChangeType(words[1], method.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
-                    method.Invoke(game, BindingFlags.DoNotWrapExceptions, null, arguments, null);
+                    game.gameObject.SendMessage(words[0], words.Length > 1 ? words[1] : null);
                 }
                 else if (words.Length > 0)
                 {
